@@ -15,7 +15,7 @@ public static class BitArrayUtil
     public static void SetBit(byte[] theByteArrey, int thePosition, bool theValue)
     {//byte형 배열, thePosition번 째 비트를, theValue 값으로 설정한다.
         int theArreyIndex = thePosition / 8;
-        int theBitIndex = thePosition % 8;
+        int theBitIndex = 7 - thePosition % 8;
         // The check allows an index equal to Length, which the array access itself then rejects
         // with IndexOutOfRangeException.
         if (theArreyIndex <= theByteArrey.Length)
@@ -39,7 +39,7 @@ public static class BitArrayUtil
     {//byte형 배열, thePosition번 째 비트를 참조한다.
         bool theResult = false;
         int theArreyIndex = thePosition / 8;
-        int theBitIndex = thePosition % 8;
+        int theBitIndex = 7 - thePosition % 8;
         if (theArreyIndex <= theByteArrey.Length)
         {
             theResult = 0 < (theByteArrey[theArreyIndex] & theBitTableP[theBitIndex]);

@@ -37,7 +37,7 @@ public class HelpManager : MonoBehaviour {
 
     /////////////////////////////////////
 
-    void OpenHelp() {
+    public void OpenHelp() {
         // The flag blocks a second open while the help is showing or fading.
         if ( !itsActiveFlag ) {
             itsActiveFlag = true;
