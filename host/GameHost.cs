@@ -45,11 +45,11 @@ public class GameHost
     string Click(string theName)
     {
         Transform theTarget = Find(theName);
-        Selectable theControl = theTarget?.GetComponent<Selectable>();
         if (theTarget == null)
         {
             return "unknown name: " + theName;
         }
+        Selectable theControl = theTarget.GetComponent<Selectable>();
         if (theControl is Button or Toggle && theControl.interactable && theTarget.gameObject.activeInHierarchy)
         {
             if (theControl is Toggle theToggle)
@@ -104,7 +104,7 @@ public class GameHost
         StringBuilder theText = new StringBuilder();
         theText.AppendLine($"window {Screen.width}x{Screen.height}");
         theText.AppendLine(string.Join("  ", itsButtons.Select(theName => theName + (Find(theName).GetComponent<Button>().interactable ? " on" : " off"))));
-        theText.AppendLine("timer " + Digits("GameTimer") + "  tries " + Find("TryCountBar").GetComponent<UiImageBar>().GetComponentsInChildren<Image>(true).Count(theImage => theImage.enabled));
+        theText.AppendLine("timer " + Digits("GameTimer") + "  tries " + Find("TryCountBar").GetComponentsInChildren<Image>(true).Count(theImage => theImage.enabled));
         for (int i = 1; i <= 8 && Find("HighScoreGroup").gameObject.activeSelf; ++i)
         {
             theText.AppendLine($"high score {i}: " + Digits("HighScore" + i));
