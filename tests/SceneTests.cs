@@ -69,7 +69,7 @@ public class SceneTests : IDisposable
         string theTarget = Target();
         Run("click " + (theTarget == "Cell_000" ? "Cell_001" : "Cell_000"));
         Assert.Contains("tries 7", Show());
-        Assert.DoesNotContain("hit", itsOutput.ToString());
+        Assert.DoesNotContain("PlayOneShot hit", itsOutput.ToString());
         for (int i = 7; 0 < i; --i)
         {
             Assert.Contains("tries " + i, Show());
@@ -91,7 +91,7 @@ public class SceneTests : IDisposable
     public void TurnLeftAloneTimesOutWithTheOutSound()
     {
         Run("click StartButton", "wait 0.5", "wait 299");
-        Assert.DoesNotContain("out", itsOutput.ToString());
+        Assert.DoesNotContain("PlayOneShot out", itsOutput.ToString());
         Run("wait 2");
         Assert.Contains("sound PlayOneShot out", itsOutput.ToString());
         Assert.Contains("tries 6", Show());
