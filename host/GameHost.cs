@@ -50,7 +50,7 @@ public class GameHost
             return "unknown name: " + theName;
         }
         Selectable theControl = theTarget.GetComponent<Selectable>();
-        if (theControl is Button or Toggle && theControl.interactable && theTarget.gameObject.activeInHierarchy)
+        if (theControl is Button or Toggle && theControl.interactable && theTarget.gameObject.activeInHierarchy && !Covered(theTarget))
         {
             if (theControl is Toggle theToggle)
             {
@@ -78,7 +78,7 @@ public class GameHost
     {
         Transform theTarget = Find(theName);
         Slider theSlider = theTarget?.GetComponent<Slider>();
-        if (theSlider == null || !theSlider.interactable || !theTarget.gameObject.activeInHierarchy)
+        if (theSlider == null || !theSlider.interactable || !theTarget.gameObject.activeInHierarchy || Covered(theTarget))
         {
             return theName + " is not a slider that can be moved";
         }
@@ -88,6 +88,23 @@ public class GameHost
         Wait(0.2f);
         Engine.SetMouse(new Vector3(0, 0, 0), false);
         return "";
+    }
+
+    // Unity's UI raycast stops at an open guard: "SettingPanel" lets through only the controls inside
+    // it, "HelpGuard" only those inside "HelpPanel". Cells take the mouse through Physics2D instead.
+    bool Covered(Transform theTarget)
+    {
+        return Covers("SettingPanel", "SettingPanel", theTarget) || Covers("HelpGuard", "HelpPanel", theTarget);
+    }
+
+    bool Covers(string theGuard, string theInside, Transform theTarget)
+    {
+        Transform theItem = theTarget;
+        while (theItem != null && theItem.name != theInside)
+        {
+            theItem = theItem.parent;
+        }
+        return theItem == null && Find(theGuard).gameObject.activeInHierarchy;
     }
 
     string Wait(float theSeconds)

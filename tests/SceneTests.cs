@@ -127,6 +127,7 @@ public class SceneTests : IDisposable
         Assert.Equal("AudioSlider is not a slider that can be moved", itsHost.Command("slide AudioSlider 500"));
         Run("click AudioButton");
         Assert.Contains("dialog audio", Show());
+        Assert.Equal("StartButton is not clickable", itsHost.Command("click StartButton"));
         Run("slide AudioSlider 500");
         Assert.Contains("volume 50", Show());
         Assert.Equal(0.0905f, AudioListener.volume, 0.0005f);
@@ -149,6 +150,7 @@ public class SceneTests : IDisposable
         Run("click HelpButton", "wait 1");
         Assert.Contains("help page 1", Show());
         Assert.True(itsHost.Find("HelpGuard").gameObject.activeSelf);
+        Assert.Equal("QuitButton is not clickable", itsHost.Command("click QuitButton"));
         Image thePage = itsHost.Find("HelpPage").GetComponent<Image>();
         Sprite theFirstPage = thePage.sprite;
         Run("click PageButton3");
@@ -159,6 +161,8 @@ public class SceneTests : IDisposable
         Assert.Contains("help closed", Show());
         Assert.False(itsHost.Find("HelpGuard").gameObject.activeSelf);
         Assert.Equal("CloseButton is not clickable", itsHost.Command("click CloseButton"));
+        Run("click StartButton");
+        Assert.Contains("StartButton off", Show());
     }
 
     [Fact]
