@@ -50,7 +50,7 @@ public class GameHost
             return "unknown name: " + theName;
         }
         Selectable theControl = theTarget.GetComponent<Selectable>();
-        if (theControl is Button or Toggle && theControl.interactable && theTarget.gameObject.activeInHierarchy && !Covered(theTarget))
+        if (theControl is Button or Toggle && TakesClicks(theControl))
         {
             if (theControl is Toggle theToggle)
             {
@@ -78,7 +78,7 @@ public class GameHost
     {
         Transform theTarget = Find(theName);
         Slider theSlider = theTarget?.GetComponent<Slider>();
-        if (theSlider == null || !theSlider.interactable || !theTarget.gameObject.activeInHierarchy || Covered(theTarget))
+        if (theSlider == null || !TakesClicks(theSlider))
         {
             return theName + " is not a slider that can be moved";
         }
@@ -90,11 +90,13 @@ public class GameHost
         return "";
     }
 
-    // Unity's UI raycast stops at an open guard: "SettingPanel" lets through only the controls inside
-    // it, "HelpGuard" only those inside "HelpPanel". Cells take the mouse through Physics2D instead.
-    bool Covered(Transform theTarget)
+    // An active, interactable control that no open guard covers. Unity's UI raycast stops at a guard:
+    // "SettingPanel" lets through only the controls inside it, "HelpGuard" only those inside
+    // "HelpPanel". Cells take the mouse through Physics2D instead.
+    bool TakesClicks(Selectable theControl)
     {
-        return Covers("SettingPanel", "SettingPanel", theTarget) || Covers("HelpGuard", "HelpPanel", theTarget);
+        return theControl.interactable && theControl.gameObject.activeInHierarchy
+            && !Covers("SettingPanel", "SettingPanel", theControl.transform) && !Covers("HelpGuard", "HelpPanel", theControl.transform);
     }
 
     bool Covers(string theGuard, string theInside, Transform theTarget)
