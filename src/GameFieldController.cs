@@ -203,9 +203,11 @@ public class GameFieldController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Ends the round with no score; the timer is reset instead of stopped.
+    /// Ends the round with no score; the timer is reset instead of stopped, and a pending hit or
+    /// timeout sequence is dropped.
     /// </summary>
     public void GameAbort() {
+        StopCoroutine( "CellHitSequence" );
         AudioClipPlayer.PlayOut();
         for ( int i = 0; i < 256; i++ ) {
             itsGameCell[i].TimeOut();
@@ -215,6 +217,7 @@ public class GameFieldController : MonoBehaviour {
 
     IEnumerator AbortSequence() {
         yield return new WaitForSeconds( 0.28571f );
+        StopCoroutine( "CellHitSequence" );
         itsGameTimer.AbortTimer();
         itsCountBar.SetValue( 0 );
         itsGameEndSignal();

@@ -110,7 +110,9 @@ public class GameMasterController : MonoBehaviour {
             StartCoroutine( QuitSequence1() );
 
         } else if ( itsPhase == enumMasterPhase.RUN ) {
-            // During a round Quit only aborts; the phase returns to STANDBY through GameEnded.
+            // During a round Quit only aborts; STOP ignores a second Quit, and the phase returns
+            // to STANDBY through GameEnded.
+            itsPhase = enumMasterPhase.STOP;
             itsGameField.GameAbort();
         }
     }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Text.RegularExpressions;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -100,8 +101,9 @@ public class SceneTests : IDisposable
     [Fact]
     public void QuitDuringARoundAbortsItWithoutAScore()
     {
-        Run("click StartButton", "wait 0.5", "click QuitButton", "wait 1");
-        Assert.Contains("sound PlayOneShot out", itsOutput.ToString());
+        Run("click StartButton", "wait 0.5", "click QuitButton", "click QuitButton", "wait 1");
+        Assert.Single(Regex.Matches(itsOutput.ToString(), "PlayOneShot out"));
+        Assert.Single(Regex.Matches(itsOutput.ToString(), "PlayOneShot end"));
         Assert.Contains("timer ----.-  tries 0", Show());
         Assert.Contains("high score 1: ----.-", Show());
         Assert.Contains("StartButton on", Show());
@@ -109,6 +111,21 @@ public class SceneTests : IDisposable
         Assert.False(Engine.quitRequested);
         Run("click StartButton", "wait 0.5");
         Assert.DoesNotContain(".", Show().Split('\n')[^1]);
+
+        // Quit in the pause after the last hit: the abort wins, once.
+        for (int i = 7; 0 < i; --i)
+        {
+            Run("click " + Target(), i == 1 ? "click QuitButton" : "wait 0.5");
+        }
+        Run("wait 1");
+        Assert.Contains("high score 1: ----.-", Show());
+        Assert.Equal(2, Regex.Matches(itsOutput.ToString(), "PlayOneShot end").Count);
+
+        // A turn that times out while the abort waits starts no next turn.
+        Run("click StartButton", "wait 0.5", "wait 299.7");
+        Assert.Contains("timer 300.0", Show());
+        Run("click QuitButton", "wait 1");
+        Assert.Contains("timer ----.-  tries 0", Show());
     }
 
     [Fact]

@@ -13,6 +13,7 @@ namespace UnityEngine
         internal class Routine
         {
             internal MonoBehaviour itsOwner;
+            internal string itsName;
             internal IEnumerator itsBody;
             internal int itsFrame;
             internal double itsWakeTime;

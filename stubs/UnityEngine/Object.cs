@@ -144,7 +144,13 @@ namespace UnityEngine
 
         public void StartCoroutine(string theMethodName)
         {
-            StartCoroutine((IEnumerator)Engine.Method(GetType(), theMethodName).Invoke(this, null));
+            Engine.Step(new Engine.Routine { itsOwner = this, itsName = theMethodName, itsBody = (IEnumerator)Engine.Method(GetType(), theMethodName).Invoke(this, null) });
+        }
+
+        // Stops only the coroutines started by that name.
+        public void StopCoroutine(string theMethodName)
+        {
+            Engine.itsRoutines.RemoveAll(theRoutine => theRoutine.itsOwner == this && theRoutine.itsName == theMethodName);
         }
 
         public void StopAllCoroutines()
