@@ -126,11 +126,11 @@ public class GameFieldController : MonoBehaviour {
         for ( int i = 1; i < 256; i++ ) {
             // Index i maps to column i % 16 and row i / 16; rows go downward, e.g. i = 35 sits at
             // (3, -2).
-            int myY = i % 16;
-            int myX = i / 16;
+            int myX = i % 16;
+            int myY = i / 16;
             GameObject myCell = Instantiate( itsBaseCell, myParent );
             myCell.name = myCellTag + i.ToString( "D3" );
-            myCell.transform.localPosition = new Vector3( myY, -myX, 0 );
+            myCell.transform.localPosition = new Vector3( myX, -myY, 0 );
             itsGameCell[i] = myCell.GetComponent<GameCellAction>();
             itsGameCell[i].Setup( i );
         }
