@@ -42,11 +42,11 @@ public class GameScoreManager : MonoBehaviour {
 
     public void GameResult(int theValue) {
         if ( itsHighScore.TestScore( itsScoreOffset - theValue ) ) {
-            ( int myUpdateIndex, bool myNewChampion )
+            ( int myUpdateIndex, bool myDuplicate )
                 = itsHighScore.GetUpdate();
             // Saved so ShowHighScore can blink the changed entry later; -1 means no entry changed.
             itsUpdateIndex = myUpdateIndex;
-            if ( !myNewChampion ) {
+            if ( !myDuplicate ) {
                 // Entries from the updated slot down move by one, so all of them are redrawn.
                 for ( int i = itsUpdateIndex; i < itsTableLength; i++ ) {
                     int myValue = itsHighScore.GetRecord( i );
