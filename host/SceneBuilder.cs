@@ -111,10 +111,9 @@ public static class SceneBuilder
         theSlider.onValueChanged.AddListener(theVolumeSetting.ChangeAudioVolume);
         MakeImage("AudioLabel", theAudioPanel);
         GameObject theVolumeText = Make("AudioVolume", theAudioPanel);
-        theVolumeText.AddComponent<Text>();
         Set(theVolumeSetting, "itsAudioVolumeSlider", theSlider);
         Set(theVolumeSetting, "isSelfAvail", true);
-        Set(theVolumeSetting, "itsAudioVolumeDisplay", theVolumeText.AddComponent<TextProxy>());
+        Set(theVolumeSetting, "itsAudioVolumeDisplay", theVolumeText.AddComponent<Text>());
 
         theManager.itsWinSizePanel = MakeImage("WinSizePanel", theManager.itsGuardPanel.transform, false).gameObject;
         Transform theWinSizePanel = theManager.itsWinSizePanel.transform;

@@ -13,7 +13,7 @@ public class AudioVolumeSettingSd : MonoBehaviour
     [SerializeField]
     bool isSelfAvail;
     [SerializeField]
-    TextProxy itsAudioVolumeDisplay;
+    Text itsAudioVolumeDisplay;
 
     AudioVolumeManager itsAudioVolumeManager;
     LoopAudio itsLoopAudio;
