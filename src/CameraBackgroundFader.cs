@@ -12,7 +12,7 @@ public class CameraBackgroundFader : MonoBehaviour
         if (itsBusyFlag)
         {
             // Stopping all coroutines also ends anything else this component runs.
-            base.StopAllCoroutines();
+            StopAllCoroutines();
         }
         else
         {
@@ -22,7 +22,7 @@ public class CameraBackgroundFader : MonoBehaviour
         // later fade completes.
         if (0.02f < theFadeTime)
         {
-            base.StartCoroutine(FadeSequence(theTargetColor, theFadeTime));
+            StartCoroutine(FadeSequence(theTargetColor, theFadeTime));
         }
         else
         {

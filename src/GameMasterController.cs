@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using System.Runtime.CompilerServices;
 
 /// <summary>
 /// Phase machine for the main screen; commands are accepted only in STANDBY, except Quit, which

@@ -209,8 +209,7 @@ public class GlobalFader : MonoBehaviour
         while (theRate < 1f)
         {
             theRate += itsFadeSpeed * Time.deltaTime;
-            Color theLerpColor = Color.Lerp(theStartColor, itsFadeColor, theRate);
-            itsImage.color = theLerpColor;
+            itsImage.color = Color.Lerp(theStartColor, itsFadeColor, theRate);
             yield return null;
         }
         itsPhase = enumFaderPhase.CLOSE;
